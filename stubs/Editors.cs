@@ -1,0 +1,76 @@
+// Stand-in for DevExpress's WPF editors (DevExpress.Xpf.Editors): each is the nearest plain WPF
+// control with only the members that src/ uses, raising EditValueChanged when its value changes.
+using System;
+using System.Collections;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DevExpress.Xpf.Editors
+{
+    public class EditValueChangedEventArgs : RoutedEventArgs { }
+
+    public class TextEdit : TextBox
+    {
+        public event EventHandler<EditValueChangedEventArgs> EditValueChanged;
+
+        public TextEdit()
+        {
+            TextChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+    }
+
+    /// <summary>WPF's PasswordBox is sealed, so this one holds it.</summary>
+    public class PasswordBoxEdit : UserControl
+    {
+        readonly PasswordBox _box = new PasswordBox();
+
+        public event EventHandler<EditValueChangedEventArgs> EditValueChanged;
+
+        public PasswordBoxEdit()
+        {
+            Content = _box;
+            _box.PasswordChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+
+        public string Password { get { return _box.Password; } set { _box.Password = value; } }
+
+        public string Text { get { return Password; } set { Password = value; } }
+    }
+
+    public class CheckEdit : CheckBox { }
+
+    public class ComboBoxEditItem : ComboBoxItem { }
+
+    public class ComboBoxEdit : ComboBox
+    {
+        public event EventHandler<EditValueChangedEventArgs> EditValueChanged;
+
+        public ComboBoxEdit()
+        {
+            IsEditable = true;
+            SelectionChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+
+        public IList SelectedItems { get { return SelectedItem == null ? new object[0] : new[] { SelectedItem }; } }
+    }
+
+    /// <summary>A text editor whose text is a date written in Mask.</summary>
+    public class DateEdit : TextEdit
+    {
+        public string Mask { get; set; } = "yyyy-MM-dd";
+
+        public DateTime DateTime
+        {
+            get { return DateTime.TryParse(Text, out DateTime value) ? value : DateTime.MinValue; }
+            set { Text = value.ToString(Mask); }
+        }
+    }
+
+    /// <summary>The combo that a grid column edits its cells with.</summary>
+    public class ComboBoxEditSettings : FrameworkElement
+    {
+        public IEnumerable ItemsSource { get; set; }
+        public string DisplayMember { get; set; }
+        public string ValueMember { get; set; }
+    }
+}
