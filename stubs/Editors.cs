@@ -2,6 +2,7 @@
 // control with only the members that src/ uses, raising EditValueChanged when its value changes.
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -47,8 +48,14 @@ namespace DevExpress.Xpf.Editors
 
         public ComboBoxEdit()
         {
-            IsEditable = true;
             SelectionChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+
+        /// <summary>The selected item's content; setting it selects the item of that content.</summary>
+        public new string Text
+        {
+            get { return (SelectedItem as ComboBoxItem)?.Content?.ToString() ?? ""; }
+            set { SelectedItem = Items.OfType<ComboBoxItem>().FirstOrDefault(i => Equals(i.Content?.ToString(), value)); }
         }
 
         public IList SelectedItems { get { return SelectedItem == null ? new object[0] : new[] { SelectedItem }; } }

@@ -68,11 +68,21 @@ namespace LANROTIX.LIB
                 return default(T);
             }
         }
+
+        // Binds each public property of args as "@" + its name; a null args binds nothing.
+        private static void AddArgs(MySqlCommand cmd, object args)
+        {
+            if (args == null) { return; }
+            foreach (PropertyInfo p in args.GetType().GetProperties())
+            {
+                cmd.Parameters.AddWithValue("@" + p.Name, p.GetValue(args, null));
+            }
+        }
         #endregion
 
         #region mDML(qry, isTran, TranName)
         //  DML(INSERT DELETE UPDATE)를 실행한다.
-        public static object mDML(string qry, bool isTran = false, string TranName = "")
+        public static object mDML(string qry, bool isTran = false, string TranName = "", object args = null)
         {
             // Returns null both for an empty connection string and for any failure, so null alone
             // does not tell which happened.
@@ -83,6 +93,7 @@ namespace LANROTIX.LIB
                 MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
                 MySqlCommand pCmd = new MySqlCommand(qry, pConn);
+                AddArgs(pCmd, args);
                 object result = null;
 
                 //트랜잭션
@@ -131,7 +142,7 @@ namespace LANROTIX.LIB
 
         #region mScalar(qry)
         // Select Query Scalar
-        public static object mScalar(string qry)
+        public static object mScalar(string qry, object args = null)
         {
             if (_mConString == "") { return null; }
             try
@@ -140,6 +151,7 @@ namespace LANROTIX.LIB
                 MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
                 MySqlCommand pCmd = new MySqlCommand(qry, pConn);
+                AddArgs(pCmd, args);
 
                 // ExecuteScalar gives the first column of the first row; with no rows it is null,
                 // the same value returned on failure, so check mGetLastError to tell them apart.
@@ -161,9 +173,9 @@ namespace LANROTIX.LIB
         /// Returns null if the query fails, because mDT2List catches the null-table exception and
         /// records it.
         /// </summary>
-        public static List<T> mGetList<T>(string qry)
+        public static List<T> mGetList<T>(string qry, object args = null)
         {
-            DataTable dt = mGetDT(qry);
+            DataTable dt = mGetDT(qry, args);
             return mDT2List<T>(dt);
         }
 
@@ -262,7 +274,7 @@ namespace LANROTIX.LIB
         #endregion
 
         #region mGetDS(string qry) return DataSet
-        public static DataSet mGetDS(string qry)
+        public static DataSet mGetDS(string qry, object args = null)
         {
             if (_mConString == "") { return null; }
             try
@@ -274,6 +286,7 @@ namespace LANROTIX.LIB
                 // Fill opens no new connection here because it is already open; every result set
                 // of a multi-statement query becomes its own table.
                 dynamic pAdapter = new MySqlDataAdapter(qry, pConn);
+                AddArgs((MySqlCommand)pAdapter.SelectCommand, args);
                 DataSet pDS = new DataSet();
                 pAdapter.Fill(pDS);
 
@@ -289,9 +302,9 @@ namespace LANROTIX.LIB
         #endregion
 
         #region mGetDT(string qry) return DataTable
-        public static DataTable mGetDT(string qry)
+        public static DataTable mGetDT(string qry, object args = null)
         {
-            dynamic ds = mGetDS(qry);
+            dynamic ds = mGetDS(qry, args);
             if (ds == null)
             {
                 return null;
