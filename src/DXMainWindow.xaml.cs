@@ -126,6 +126,7 @@ namespace LANROTIX
             menu.AddSubMenu("라인 정보", new ucComLine());
             menu.AddSubMenu("설비 정보", new ucComEquip());
             menu.AddSubMenu("IOT 장비 정보", new ucComDevice());
+            menu.AddSubMenu("품목 정보", new ucComItem());
 
             _Navigation.Children.Clear();
             _Navigation.Children.Add(menu);

@@ -23,9 +23,9 @@ namespace LANROTIX.Contents.Monitoring
             lbItem.Content = item.sName.ToString();
             lbOCount.Content = String.Format("{0:#,##0}", (item.wo_qty));
             lbPCount.Content = String.Format("{0:#,##0}", (item.prd_qty));
-            // Constructor rate divides produced by rem_qty; with rem_qty 0 this gives Infinity or
-            // NaN, not an exception, so the label shows that text.
-            lbPRate.Content = Math.Round((Convert.ToDouble(item.prd_qty) / Convert.ToDouble(item.rem_qty)) * 100, 1) + " %";
+            // The rate divides produced by ordered, as Refresh does; with wo_qty 0 this gives
+            // Infinity or NaN, not an exception, so the label shows that text.
+            lbPRate.Content = Math.Round((Convert.ToDouble(item.prd_qty) / Convert.ToDouble(item.wo_qty)) * 100, 1) + " %";
 
             Refresh();
         }

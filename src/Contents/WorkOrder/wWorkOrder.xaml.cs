@@ -416,6 +416,31 @@ namespace LANROTIX.Contents.WorkOrder
         }
 
         /// <summary>
+        /// The emergency-stop panel opens in a borderless modal window, like the record windows,
+        /// and closes it itself.
+        /// </summary>
+        private void btnEmergencyStop_Click(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                var eachWindow = new DXWindow()
+                {
+                    WindowStartupLocation = WindowStartupLocation.CenterScreen,
+                    WindowStyle = WindowStyle.None,
+                    Width = 1200,
+                    Height = 900,
+                    Content = new ucKIOSKEmergencyStop()
+                };
+
+                eachWindow.ShowDialog();
+            }
+            catch (Exception x)
+            {
+                DXMessageBox.Show(MethodBase.GetCurrentMethod().Name + x.Message, "Exception", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        /// <summary>
         /// Hide keeps the window and its timer alive, so the same instance can be shown again.
         /// </summary>
         private void btnClose_Click(object sender, MouseButtonEventArgs e)
