@@ -16,8 +16,10 @@ namespace DevExpress.Xpf.Editors
 
         public TextEdit()
         {
-            TextChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+            TextChanged += (s, e) => { if (HasEditValue) EditValueChanged?.Invoke(this, new EditValueChangedEventArgs()); };
         }
+
+        protected virtual bool HasEditValue { get { return true; } }
     }
 
     /// <summary>WPF's PasswordBox is sealed, so this one holds it.</summary>
@@ -33,7 +35,7 @@ namespace DevExpress.Xpf.Editors
             _box.PasswordChanged += (s, e) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
         }
 
-        public string Password { get { return _box.Password; } set { _box.Password = value; } }
+        public string Password { get { return _box.Password; } set { if (_box.Password != value) _box.Password = value; } }
 
         public string Text { get { return Password; } set { Password = value; } }
     }
@@ -61,9 +63,11 @@ namespace DevExpress.Xpf.Editors
         public IList SelectedItems { get { return SelectedItem == null ? new object[0] : new[] { SelectedItem }; } }
     }
 
-    /// <summary>A text editor whose text is a date written in Mask.</summary>
+    /// <summary>A text editor whose value is the date its text holds, written in Mask.</summary>
     public class DateEdit : TextEdit
     {
+        protected override bool HasEditValue { get { return DateTime.TryParse(Text, out DateTime value); } }
+
         public string Mask { get; set; } = "yyyy-MM-dd";
 
         public DateTime DateTime

@@ -57,7 +57,7 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        /// <summary>One node per row; a node added here becomes a row of the items source.</summary>
+        /// <summary>One node per row, shown or not; a node added here becomes a row of the items source.</summary>
         public NodeCollection Nodes { get { return new NodeCollection(this); } }
 
         public class NodeCollection : Collection<TreeListNode>
@@ -67,7 +67,8 @@ namespace DevExpress.Xpf.Grid
             public NodeCollection(TreeListView view)
             {
                 _view = view;
-                foreach (object row in view.Items) Items.Add(new TreeListNode(row));
+                if (view.ItemsSource != null)
+                    foreach (object row in view.ItemsSource) Items.Add(new TreeListNode(row));
             }
 
             protected override void InsertItem(int index, TreeListNode node)
