@@ -46,7 +46,11 @@ VALUES (@wo_no, @fac_cd, @wc_cd, @dn_bc, @itm_id, 10, 10, @plan_dt)", args: new 
         {
             DBMySQL.mDML(@"DELETE FROM mes_work_seq WHERE wo_no LIKE CONCAT(@k, '%');
 DELETE FROM mes_work_order WHERE wo_no LIKE CONCAT(@k, '%');
-DELETE FROM mes_item WHERE itm_id = @k;", args: new { k });
+DELETE FROM mes_item WHERE itm_id = @k;
+DELETE FROM mes_line WHERE wc_cd = @k;
+DELETE FROM mes_prod_result WHERE pw_no LIKE CONCAT(@k, '%');
+DELETE FROM mes_result_bad WHERE pw_no LIKE CONCAT(@k, '%');
+DELETE FROM mes_result_stop WHERE pw_no LIKE CONCAT(@k, '%');", args: new { k });
         }
 
         private string[] Search(string fac_cd, string line, string shift)
@@ -118,6 +122,78 @@ DELETE FROM mes_item WHERE itm_id = @k;", args: new { k });
                 Assert.Equal("100", cancelled.stat_bc);
                 Assert.Null(cancelled.sPwNo);
                 Assert.Equal(1, Convert.ToInt32(DBMySQL.mScalar("SELECT COUNT(*) FROM mes_work_seq WHERE wo_no = @wo", new { wo })));
+            }
+            finally
+            {
+                Remove(k);
+            }
+        }
+
+        /// <summary>
+        /// The MES side of ucWorkFinish's save, after the result row that CallProcedure writes
+        /// (called here as text, since CallProcedure cannot run under Mono).
+        /// </summary>
+        [Fact]
+        public void FinishWork_WritesLinesTotalsRemainderAndStatus()
+        {
+            string k = NewKey(), wo = k + "-1";
+            try
+            {
+                Order(wo, k, "L1", "D", "2024-03-01");
+                Assert.True(_fm.SetWorkStart(wo));
+                string pw = _fm.GetWorkOrder(k, "", "", "2024-03-01", "2024-03-01").Single().sPwNo;
+                Assert.NotNull(DBMySQL.mDML("CALL mes_product_result_set(@pw, '', '2024-03-01', @wo, '', '12', '3', '', 1, 'L1', '')", args: new { pw, wo }));
+                var pr = new XMESPRODUCTRESULT() { p_pw_no = pw, p_wo_no = wo, p_ok_qty = "12" };
+
+                string bad = _fm.SetResultBad(pw, 1, "B1", 2);
+                Assert.NotEqual("", bad);
+                Assert.NotEqual(bad, _fm.SetResultBad(pw, 2, "B2", 1));
+                // A repeated save rewrites the same line; a line that cannot be written gives "".
+                Assert.Equal(bad, _fm.SetResultBad(pw, 1, "B1", 2));
+                Assert.Equal("", _fm.SetResultBad(pw, 3, null, 1));
+                Assert.NotEqual("", _fm.SetResultStop(pw, 1, "S1", 45, "2024-03-01 09:00", "2024-03-01 09:45"));
+
+                Assert.True(_fm.SetProductResultUpdate(pr));
+                Assert.True(_fm.SetWorkRemQty(pr));
+                Assert.True(_fm.SetWorkComplete(wo, "300"));
+                Assert.True(_fm.SetEndWork(pw));
+
+                DataRow res = DBMySQL.mGetDT("SELECT bad_sum_qty, stop_sum_min FROM mes_prod_result WHERE pw_no = @pw", new { pw }).Rows[0];
+                Assert.Equal(new[] { 3, 45 }, res.ItemArray.Select(Convert.ToInt32));
+                var done = _fm.GetWorkOrder(k, "", "", "2024-03-01", "2024-03-01").Single();
+                Assert.Equal("300", done.stat_bc);
+                // 12 made of 10 remaining: the remainder stops at 0.
+                Assert.Equal(0, done.rem_qty);
+                Assert.Null(done.sPwNo);
+            }
+            finally
+            {
+                Remove(k);
+            }
+        }
+
+        /// <summary>
+        /// The monitoring procedure's rows map onto XMESREAL (CallProcedureCount cannot run under
+        /// Mono): a line shows while it runs an order.
+        /// </summary>
+        [Fact]
+        public void RealList_ShowsTheLineWhileItsOrderRuns()
+        {
+            string k = NewKey(), wo = k + "-1";
+            try
+            {
+                DBMySQL.mDML("INSERT INTO mes_item VALUES (@k, 'C1', '품목'); INSERT INTO mes_line VALUES (@k, '1라인', 'F');", args: new { k });
+                Order(wo, k, k, "D", "2024-03-01", k);
+                Func<XMESREAL> real = () => DBMySQL.mDT2List<XMESREAL>(DBMySQL.mGetDT("CALL mes_real_list(@d)", new { d = DateTime.Now.ToString("yyyy-MM-dd") }))
+                    .SingleOrDefault(r => r.wc_cd == k);
+
+                Assert.Null(real());
+                _fm.SetWorkStart(wo);
+                XMESREAL row = real();
+                Assert.Equal("1라인", row.wc_nm);
+                Assert.Equal("품목", row.sName);
+                Assert.Equal(10, row.wo_qty);
+                Assert.True(DateTime.TryParse(row.start_dt, out _));
             }
             finally
             {
