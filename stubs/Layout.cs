@@ -1,12 +1,20 @@
 // Stand-in for DevExpress's WPF docking and Windows UI controls (DevExpress.Xpf.Docking,
 // DevExpress.Xpf.WindowsUI): document groups and page views are plain WPF tab controls.
+using System.Windows;
 using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Docking
 {
     public class DockLayoutManager : ContentControl { }
 
-    public class LayoutGroup : ItemsControl { }
+    /// <summary>Its items fill it, one over the other.</summary>
+    public class LayoutGroup : ItemsControl
+    {
+        public LayoutGroup()
+        {
+            ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(System.Windows.Controls.Grid)));
+        }
+    }
 
     public class DocumentGroup : TabControl
     {
