@@ -51,10 +51,10 @@ namespace LANROTIX.LIB
         public static DataSet mProcDS(eSP procedure, object ModelField, object CommonField,
                     ref string strError, ref int? TotalQuery)
         {
+            SqlConnection con = new SqlConnection();
             try
             {
                 _mSqlErrorMsg = "";
-                SqlConnection con = new SqlConnection();
                 con.ConnectionString = _mConString; // EnvCode에서 가져옴 
                 con.Open();
 
@@ -74,7 +74,6 @@ namespace LANROTIX.LIB
                 var outCnt = ada.SelectCommand.Parameters["@TotalQuery"].Value;
                 TotalQuery = Convert.ToInt32(outCnt);
 
-                con.Close();
                 return ds;
             }
             catch (Exception ex)
@@ -83,6 +82,7 @@ namespace LANROTIX.LIB
                 _mSqlErrorMsg = "Exception :" + ex.Message;
                 return null;
             }
+            finally { con.Close(); }
         }
         
         public static List<SqlParameter> setProcParam(object model1, object model2 = null)

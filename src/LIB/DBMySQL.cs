@@ -87,10 +87,11 @@ namespace LANROTIX.LIB
             // Returns null both for an empty connection string and for any failure, so null alone
             // does not tell which happened.
             if (_mConString == "") { return null; }
+            MySqlConnection pConn = null;
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
+                pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
                 MySqlCommand pCmd = new MySqlCommand(qry, pConn);
                 AddArgs(pCmd, args);
@@ -127,9 +128,6 @@ namespace LANROTIX.LIB
                 {
                     result = pCmd.ExecuteNonQuery();
                 }
-                // Reached only when nothing threw; on an exception the connection is not closed
-                // here.
-                pConn.Close();
                 return result;
             }
             catch (Exception ex)
@@ -137,6 +135,7 @@ namespace LANROTIX.LIB
                 _mSqlErrorMsg = ex.Message;
                 return null;
             }
+            finally { pConn?.Close(); }
         }
         #endregion
 
@@ -145,10 +144,11 @@ namespace LANROTIX.LIB
         public static object mScalar(string qry, object args = null)
         {
             if (_mConString == "") { return null; }
+            MySqlConnection pConn = null;
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
+                pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
                 MySqlCommand pCmd = new MySqlCommand(qry, pConn);
                 AddArgs(pCmd, args);
@@ -157,7 +157,6 @@ namespace LANROTIX.LIB
                 // the same value returned on failure, so check mGetLastError to tell them apart.
                 object result = pCmd.ExecuteScalar();
 
-                pConn.Close();
                 return result;
             }
             catch (Exception ex)
@@ -165,18 +164,18 @@ namespace LANROTIX.LIB
                 _mSqlErrorMsg = ex.Message;
                 return null;
             }
+            finally { pConn?.Close(); }
         }
         #endregion
 
         #region mGetList < List >
         /// <summary>
-        /// Returns null if the query fails, because mDT2List catches the null-table exception and
-        /// records it.
+        /// Returns null if the query fails, with the query's error kept for mGetLastError.
         /// </summary>
         public static List<T> mGetList<T>(string qry, object args = null)
         {
             DataTable dt = mGetDT(qry, args);
-            return mDT2List<T>(dt);
+            return dt == null ? null : mDT2List<T>(dt);
         }
 
         /// <summary>
@@ -277,10 +276,11 @@ namespace LANROTIX.LIB
         public static DataSet mGetDS(string qry, object args = null)
         {
             if (_mConString == "") { return null; }
+            MySqlConnection pConn = null;
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
+                pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
 
                 // Fill opens no new connection here because it is already open; every result set
@@ -290,7 +290,6 @@ namespace LANROTIX.LIB
                 DataSet pDS = new DataSet();
                 pAdapter.Fill(pDS);
 
-                pConn.Close();
                 return pDS;
             }
             catch (Exception ex)
@@ -298,6 +297,7 @@ namespace LANROTIX.LIB
                 _mSqlErrorMsg = ex.Message;
                 return null;
             }
+            finally { pConn?.Close(); }
         }
         #endregion
 
@@ -328,10 +328,11 @@ namespace LANROTIX.LIB
         {
             // Only MySqlException is caught and shown in a dialog; other exceptions, such as a
             // failed property read, reach the caller.
+            MySqlConnection pConn = null;
             try
             {
                 MySqlCommand pCmd = new MySqlCommand();
-                MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
+                pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
 
                 pCmd.Connection = pConn;
@@ -370,7 +371,6 @@ namespace LANROTIX.LIB
                     sParamName = string.Empty;
                 }
 
-                // The connection opened above is not closed on any path of this method.
                 pCmd.ExecuteNonQuery();
             }
             catch (MySqlException ex)
@@ -378,6 +378,7 @@ namespace LANROTIX.LIB
                 MessageBox.Show("Error " + ex.Number.ToString() + " has occurred : " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
+            finally { pConn?.Close(); }
             return true;
         }
 
@@ -388,10 +389,11 @@ namespace LANROTIX.LIB
         /// </summary>
         public static DataTable CallProcedureCount(string strCmd, object ModelField)
         {
+            MySqlConnection pConn = null;
             try
             {
                 MySqlCommand pCmd = new MySqlCommand();
-                MySqlConnection pConn = new MySqlConnection() { ConnectionString = _mConString };
+                pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
 
                 MySqlDataAdapter pAdapter = new MySqlDataAdapter(strCmd, pConn);
@@ -407,8 +409,6 @@ namespace LANROTIX.LIB
 
                 DataSet pDS = new DataSet();
                 pAdapter.Fill(pDS);
-
-                pConn.Close();
 
                 if (pDS != null)
                 {
@@ -428,6 +428,7 @@ namespace LANROTIX.LIB
                 MessageBox.Show("Error" + ex.Number.ToString() + "has occurred : " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
+            finally { pConn?.Close(); }
             return null;
         }
 
