@@ -55,6 +55,23 @@ namespace LANROTIX.LIB
         }
 
         /// <summary>
+        /// ADMIN ID
+        /// </summary>
+        public static string admin_id
+        {
+            // The built-in administrator's login; empty entries fall back to Administrator / admin.
+            get { return Env.Read("ADMIN", "ID") == "" ? "Administrator" : Env.Read("ADMIN", "ID"); }
+        }
+
+        /// <summary>
+        /// ADMIN PWD
+        /// </summary>
+        public static string admin_pwd
+        {
+            get { return Env.Read("ADMIN", "PWD") == "" ? "admin" : Env.Read("ADMIN", "PWD"); }
+        }
+
+        /// <summary>
         /// UPDATE 여부
         /// </summary>
         public static string isUpdate

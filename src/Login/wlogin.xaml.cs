@@ -82,7 +82,7 @@ namespace LANROTIX.Login
                     _fmt.GetSystmeUser(); // systemUser Table
 
                     EnvCode.isFirstLogin = "1";
-                    txtID.Text = "Administrator";
+                    txtID.Text = EnvCode.admin_id;
                 }
             }
             catch (Exception ex)
@@ -173,12 +173,12 @@ namespace LANROTIX.Login
                     isFirst = false;
                 }
 
-                if (txtID.Text == "Administrator" && txtPassword.Password == "admin")
+                if (txtID.Text == EnvCode.admin_id && txtPassword.Password == EnvCode.admin_pwd)
                 {
                     DXMainWindow fap = new DXMainWindow(isFirst);
                     Entities.UserInfo.Idx = 0;
-                    Entities.UserInfo.ID = "Administrator";
-                    Entities.UserInfo.PWD = "admin";
+                    Entities.UserInfo.ID = txtID.Text;
+                    Entities.UserInfo.PWD = txtPassword.Password;
                     Entities.UserInfo.Auth = 1;
 
                     if (cbAutoLogin.IsChecked == true)
@@ -190,6 +190,7 @@ namespace LANROTIX.Login
                     else
                     {
                         EnvCode.isAutoLogin = "0";
+                        EnvCode.isAutoLoginPWD = "";
                     }
 
                     Close();
@@ -229,6 +230,7 @@ namespace LANROTIX.Login
                             else
                             {
                                 EnvCode.isAutoLogin = "0";
+                                EnvCode.isAutoLoginPWD = "";
                             }
 
                             Close();
@@ -242,7 +244,7 @@ namespace LANROTIX.Login
                     else if (userPwd == null)
                     {
                         DXMessageBox.Show("데이터베이스 정보가 입력되어있지 않거나 네트워크 상태가 원활하지 않습니다.\n관리자에게 문의하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
-                        txtID.Text = "Administrator";
+                        txtID.Text = EnvCode.admin_id;
                     }
                 }
             }
