@@ -43,7 +43,10 @@ namespace LANROTIX
 
         private void navContent_MouseLeave(object sender, MouseEventArgs e)
         {
-            (sender as Label).FontWeight = FontWeights.Normal;
+            if ((sender as Label).FontWeight != FontWeights.Bold)
+            {
+                (sender as Label).FontWeight = FontWeights.Normal;
+            }
         }
     }
 }
