@@ -27,12 +27,12 @@ namespace LANROTIX.Contents.WorkCode
             GetData();
         }
         /// <summary>
-        /// A load must not still be running when this is called, because RunWorkerAsync throws
-        /// InvalidOperationException while the worker is busy, for example on a second search
-        /// within the 300 ms wait.
+        /// While a load is still running (a second search within the 300 ms wait), that load
+        /// stands: it reads the rows when it completes.
         /// </summary>
         private void GetData()
         {
+            if (bw.IsBusy) { return; }
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
             // The EQU_No combo choices are fetched synchronously on every reload, before the rows,
@@ -98,12 +98,12 @@ namespace LANROTIX.Contents.WorkCode
                 {
                     XPCIOT _params = _tv.Nodes[i].Content as XPCIOT;
                     int result = XProc.SetProc(eSP.XPCIOT_SET, _params);
-                    // A result of 0 counts as failure, and the loop stops there, so later rows are
-                    // not sent.
+                    // A result of 0 counts as failure; the later rows are still sent, since every
+                    // stored row was deleted above.
                     if (result == 0)
                     {
                         DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-                        break;
+                        continue;
                     }
                 }
             }
@@ -128,6 +128,9 @@ namespace LANROTIX.Contents.WorkCode
             try
             {
                 var _params = _grid.SelectedItem as XPCIOT;
+                // XPCIOT_DEL without a code deletes every device: a row that is not stored (or no
+                // row) only goes with the reload.
+                if (_params?.IOT_Code == null) { return; }
                 int result = XProc.SetProc(eSP.XPCIOT_DEL, _params);
                 // The finally block reloads even after these early returns.
                 if (result == 0)
