@@ -346,7 +346,8 @@ namespace LANROTIX.Contents.WorkFinish
         {
             var updata = new XPCUNOPER()
             {
-                UOP_WoNo = lbOrderNum.Content.ToString()
+                UOP_WoNo = lbOrderNum.Content.ToString(),
+                UOP_PwNo = _pr.p_pw_no
             };
 
             var us = _fms.GetStop(updata);
@@ -395,10 +396,11 @@ namespace LANROTIX.Contents.WorkFinish
         private void cbProdPerson_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             // The worker count is the number of selected people, but lbRegWorkId takes only the
-            // Tag of SelectedItem, a single code even when several are selected.
+            // Tag of SelectedItem, a single code even when several are selected; with none
+            // selected it goes back to the logged-in user, as at the start.
             g_ProdCnt = cbProdPerson.SelectedItems.Count;
             lbRegWorkCnt.Content = g_ProdCnt.ToString();
-            lbRegWorkId.Content = (cbProdPerson.SelectedItem as ComboBoxEditItem).Tag.ToString();            
+            lbRegWorkId.Content = (cbProdPerson.SelectedItem as ComboBoxEditItem)?.Tag.ToString() ?? UserInfo.ID;
         }
 
         private void btnAddBadItems_Click(object s, MouseButtonEventArgs e)
@@ -555,6 +557,16 @@ namespace LANROTIX.Contents.WorkFinish
             {
                 if (this.badList.Count > 0)
                 {
+                    // Every row is checked before the stored rows are deleted.
+                    foreach (ucBadItem s in this.badList)
+                    {
+                        if (!s.bDeleted && s.cbBadItems.SelectedItem == null)
+                        {
+                            DXMessageBox.Show("불량 항목을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            return;
+                        }
+                    }
+
                     // Same replace pattern as downtime: delete the order's defects, write each
                     // remaining row, then reload and recount so the labels match what was stored.
                     _fms.DelBad(lbOrderNum.Content.ToString(), _resOrder.sPwNo);
@@ -593,21 +605,30 @@ namespace LANROTIX.Contents.WorkFinish
             {
                 if (unoperList.Count > 0)
                 {
+                    // Every row is checked before the stored rows are deleted.
+                    foreach (ucUnoperItem s in unoperList)
+                    {
+                        // Checked before bDeleted, so a deleted row with reversed times still
+                        // stops the save.
+                        if ((int)(s.deEndTime.DateTime - s.deStartTime.DateTime).TotalMinutes < 0)
+                        {
+                            DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            return;
+                        }
+                        if (!s.bDeleted && s.cbUnoperItems.SelectedItem == null)
+                        {
+                            DXMessageBox.Show("비가동 항목을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            return;
+                        }
+                    }
+
                     this._fms.DelStop(_resOrder.wo_no, _resOrder.sPwNo);
 
                     foreach (ucUnoperItem s in unoperList)
                     {
                         TimeSpan av = (s.deEndTime.DateTime - s.deStartTime.DateTime);
+                        // m is stored as UOP_StopMin, e.g. 09:00 to 09:45 gives 45.
                         int m = (int)av.TotalMinutes;
-
-                        // Checked before bDeleted, so a deleted row with reversed times still
-                        // stops the save. m is stored as UOP_StopMin, e.g. 09:00 to 09:45 gives
-                        // 45.
-                        if(m < 0)
-                        {
-                            DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
-                            return;
-                        }
 
                         if (!s.bDeleted)
                         {

@@ -70,6 +70,16 @@ namespace LANROTIX.Contents.WorkOrder
                 return;
             }
 
+            // Every row is checked before the stored rows are replaced.
+            foreach (ucBadItem s in badList)
+            {
+                if (!s.bDeleted && s.cbBadItems.SelectedItem == null)
+                {
+                    DXMessageBox.Show("불량 항목을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
+            }
+
             try
             {
                 _fms.DelBad(_resOrder.wo_no, _resOrder.sPwNo);

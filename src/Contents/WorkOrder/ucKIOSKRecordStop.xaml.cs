@@ -82,6 +82,11 @@ namespace LANROTIX.Contents.WorkOrder
                     DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
+                if (!s.bDeleted && s.cbUnoperItems.SelectedItem == null)
+                {
+                    DXMessageBox.Show("비가동 항목을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
             }
 
             try
