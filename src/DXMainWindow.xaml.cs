@@ -99,10 +99,11 @@ namespace LANROTIX
             try
             {
                 // Keeps a single work-order window. A later click shows the same instance again
-                // instead of creating another one.
+                // instead of creating another one; once it is closed, a new one opens.
                 if (_wWorkOrder == null)
                 {
                     _wWorkOrder = new wWorkOrder();
+                    _wWorkOrder.Closed += (cs, ce) => _wWorkOrder = null;
                     _wWorkOrder.Show();
                 }
                 else if (!_wWorkOrder.IsActive)

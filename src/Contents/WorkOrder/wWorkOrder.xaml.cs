@@ -20,8 +20,8 @@ namespace LANROTIX.Contents.WorkOrder
         Entities.FromMs _lDb = new Entities.FromMs();
         System.Windows.Threading.DispatcherTimer t;
         /// <summary>
-        /// Both combos are filled before any search can run, because every search reads
-        /// SelectedItem.Tag from them and would throw on a null selection.
+        /// Both combos are filled before any search can run; every search reads SelectedItem.Tag
+        /// from them, and a combo left empty (its list failed to load) searches all.
         /// </summary>
         public wWorkOrder()
         {
@@ -152,16 +152,15 @@ namespace LANROTIX.Contents.WorkOrder
                     // Invoke runs its body straight away.
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        lbDate.Content = now.ToString("yyyy-MM-dd");
-                        lbTime.Content = now.ToString("HH:mm:ss");
-                        // The search range is reset to the new day only on a tick that lands
-                        // exactly on 00:00:00. If that second's tick is late or skipped, the dates
-                        // stay on the previous day.
-                        if(now.Hour == 0 && now.Minute == 0 && now.Second == 0)
+                        // The search range is reset to the new day on its first tick, however late:
+                        // lbDate still shows the day of the tick before.
+                        if(!now.ToString("yyyy-MM-dd").Equals(lbDate.Content))
                         {
                             deStart.DateTime = now;
                             deEnd.DateTime = now;
                         }
+                        lbDate.Content = now.ToString("yyyy-MM-dd");
+                        lbTime.Content = now.ToString("HH:mm:ss");
 
                     }));
                 }
@@ -184,7 +183,7 @@ namespace LANROTIX.Contents.WorkOrder
         private void btnSearch_Click(object sender, MouseButtonEventArgs e)
         {
             GetWorkOrder(deStart.DateTime.ToString("yyyy-MM-dd"), deEnd.DateTime.ToString("yyyy-MM-dd"),
-                         (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString(), (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString());
+                         (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "", (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "");
 
         }
 
@@ -246,7 +245,7 @@ namespace LANROTIX.Contents.WorkOrder
             finally
             {
                 GetWorkOrder(deStart.DateTime.ToString("yyyy-MM-dd"), deEnd.DateTime.ToString("yyyy-MM-dd"), 
-                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString(), (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString());
+                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "", (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "");
             }
         }
 
@@ -285,7 +284,7 @@ namespace LANROTIX.Contents.WorkOrder
                         {
                             DXMessageBox.Show("이미 종료된 항목입니다. 다시 조회합니다.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Warning);
                             GetWorkOrder(deStart.DateTime.ToString("yyyy-MM-dd"), deEnd.DateTime.ToString("yyyy-MM-dd"),
-                                         (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString(), (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString());
+                                         (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "", (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "");
                         }
                     }
                     else
@@ -337,7 +336,7 @@ namespace LANROTIX.Contents.WorkOrder
                 // This reload passes the editor text as the dates, while the other reloads format
                 // DateTime as yyyy-MM-dd.
                 GetWorkOrder(deStart.Text, deEnd.Text,
-                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString(), (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString());
+                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "", (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "");
             }
         }
 
@@ -462,7 +461,7 @@ namespace LANROTIX.Contents.WorkOrder
             if ((sender as WorkFinish.ucWorkFinish).Tag != null)
             {
                 GetWorkOrder(deStart.DateTime.ToString("yyyy-MM-dd"), deEnd.DateTime.ToString("yyyy-MM-dd"),
-                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString(), (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem).Tag.ToString());
+                             (cbLine.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "", (cbJuya.SelectedItem as DevExpress.Xpf.Editors.ComboBoxEditItem)?.Tag.ToString() ?? "");
             }
 
         }
