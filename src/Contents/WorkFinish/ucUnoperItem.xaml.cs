@@ -74,8 +74,7 @@ namespace LANROTIX.Contents.WorkFinish
 
         /// <summary>
         /// Measures the whole minutes between start and end, for example 08:10 to 08:55 gives 45.
-        /// An end before the start shows a warning. In every case the method returns 0, not the
-        /// computed minutes.
+        /// An end before the start shows a warning.
         /// </summary>
         private int CalcUnTime()
         {
@@ -84,7 +83,7 @@ namespace LANROTIX.Contents.WorkFinish
             {
                 DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
-            return 0;
+            return iMinutes;
         }
 
         private void deStartTime_EditValueChanged(object sender, EditValueChangedEventArgs e)
