@@ -73,7 +73,7 @@ namespace LANROTIX
                 _fmm.GetFacilityInfo();
                 _fmm.GetNWorkInfo();
                 _fmm.GetFactoryInfo();
-                _fmm.GetSystmeUser();
+                _fmm.GetSystemUser();
             }
             
         }

@@ -10,7 +10,7 @@ namespace LANROTIX.CommonComponent
     {
         public XLoadingPanel()
         {
-            // Loads the XAML markup; bdLoading1 stays null until this runs.
+            // Loads the XAML markup; bdLoading stays null until this runs.
             InitializeComponent();
         }
     }

@@ -70,7 +70,7 @@ namespace LANROTIX.Entities
             Copy<XPCFACTORY>("SELECT fac_cd AS FAC_Cd, fac_nm AS FAC_Name FROM mes_factory", eSP.XPCFACTORY_SET);
         }
 
-        public void GetSystmeUser()
+        public void GetSystemUser()
         {
             Copy<XPCSYSTEMUSER>("SELECT user_id AS SYS_ID, user_pw AS SYS_Cd, user_nm AS SYS_Name FROM mes_sys_user",
                                 eSP.XPCSYSTEMUSER_SET);

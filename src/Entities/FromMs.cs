@@ -8,7 +8,7 @@ namespace LANROTIX.Entities
     /// </summary>
     public class FromMs
     {
-        public List<XPCSYSTEMUSER> GetSysUsernfo(string id)
+        public List<XPCSYSTEMUSER> GetSysUserInfo(string id)
         {
             return XProc.GetProc(eSP.XPCSYSTEMUSER_GET, new XPCSYSTEMUSER() { SYS_ID = id });
         }

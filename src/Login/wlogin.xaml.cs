@@ -55,11 +55,11 @@ namespace LANROTIX.Login
             // Monitor
             if (EnvCode.isMonitor == "1")
             {
-                cbMornitor.IsChecked = true;
+                cbMonitor.IsChecked = true;
             }
             else
             {
-                cbMornitor.IsChecked = false;
+                cbMonitor.IsChecked = false;
             }
         }
 
@@ -79,7 +79,7 @@ namespace LANROTIX.Login
                     isFirst = false;
 
                     GetDBConnectInfo();
-                    _fmt.GetSystmeUser(); // systemUser Table
+                    _fmt.GetSystemUser(); // systemUser Table
 
                     EnvCode.isFirstLogin = "1";
                     txtID.Text = EnvCode.admin_id;
@@ -154,7 +154,7 @@ namespace LANROTIX.Login
 
             try
             {
-                if (cbMornitor.IsChecked == true)
+                if (cbMonitor.IsChecked == true)
                 {
                     EnvCode.isMonitor = "1";
                 }
@@ -200,7 +200,7 @@ namespace LANROTIX.Login
                 else if (txtID.Text != "") // Administrator 제외
                 {
                     var fmt = new FromMs();
-                    var userPwd = fmt.GetSysUsernfo(txtID.Text.ToString());
+                    var userPwd = fmt.GetSysUserInfo(txtID.Text.ToString());
 
                     if (userPwd != null && userPwd.Count > 0)
                     {

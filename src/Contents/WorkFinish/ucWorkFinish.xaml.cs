@@ -136,7 +136,7 @@ namespace LANROTIX.Contents.WorkFinish
         /// No try/catch here; exceptions reach GetInitInfo or the defect save handler, which
         /// swallow them.
         /// </summary>
-        private void GetBadInof()
+        private void GetBadInfo()
         {
             if (badList.Count > 0)
             {
@@ -186,7 +186,7 @@ namespace LANROTIX.Contents.WorkFinish
                             Tag = (object)s.XEP_Cd
                         });
                     }
-                    this.GetBadInof();
+                    this.GetBadInfo();
                     this.GetStopInfo();
                 }
             }
@@ -260,7 +260,7 @@ namespace LANROTIX.Contents.WorkFinish
         /// <summary>
         /// 수불 - 강제 완료
         /// </summary>
-        private void SubulSave2()
+        private void SubulSaveAll()
         {
             try
             {
@@ -586,7 +586,7 @@ namespace LANROTIX.Contents.WorkFinish
                                 );
                         }
                     }
-                    this.GetBadInof();
+                    this.GetBadInfo();
                     CalcCount();
                 }
                 else
@@ -672,7 +672,7 @@ namespace LANROTIX.Contents.WorkFinish
 
         private void btnSaveAll_Click(object sender, RoutedEventArgs e)
         {
-            SubulSave2();
+            SubulSaveAll();
         }
         #endregion
     }

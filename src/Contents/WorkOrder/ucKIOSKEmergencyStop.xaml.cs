@@ -17,7 +17,7 @@ namespace LANROTIX.Contents.WorkOrder
             InitializeComponent();
 
 
-            Entities.XPCIOT _MPM = new Entities.XPCIOT()
+            Entities.XPCIOT _params = new Entities.XPCIOT()
             {
                 
                 IOT_Type = "SPC"
@@ -26,7 +26,7 @@ namespace LANROTIX.Contents.WorkOrder
 
             // Runs synchronously in the constructor, so the database fetch for the SPC settings
             // blocks the panel until it returns; the result is held only in a local.
-            System.Collections.Generic.List<Entities.XPCIOT> _mPcio = XProc.GetProc<Entities.XPCIOT>(LANROTIX.LIB.eSP.XPCIOT_GET, _MPM);  // SP
+            System.Collections.Generic.List<Entities.XPCIOT> result = XProc.GetProc<Entities.XPCIOT>(LANROTIX.LIB.eSP.XPCIOT_GET, _params);  // SP
         }
 
 
