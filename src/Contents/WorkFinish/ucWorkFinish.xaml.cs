@@ -48,7 +48,7 @@ namespace LANROTIX.Contents.WorkFinish
             this.lbItmCode.Content = this._resOrder.sItmCode.ToString();
             this.lbItmName.Content = this._resOrder.sItmName.ToString();
             this.lbGoalQty.Content = this._resOrder.wo_qty.ToString();
-            deRegDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+            deRegDate.Text = DateTime.Now.ToString("yyyy-MM-dd");
             this.lbRegWorkId.Content = UserInfo.ID;
             // GetCount runs first so the three count labels start from the collected count.
             // GetInitInfo must load the stored defect rows before CalcCount, or they would not be
@@ -58,7 +58,7 @@ namespace LANROTIX.Contents.WorkFinish
             lbOkqty.Content = lbGatheringCount.Content;
             GetInitInfo();
             CalcCount();
-            lbRegDate.Content = deRegDate.Text.ToString(); 
+            lbRegDate.Content = deRegDate.Text; 
             lbRegId.Content = UserInfo.ID ;                 
             lbRegItemCd.Content = _resOrder.itm_id.ToString();                
         }
@@ -121,7 +121,7 @@ namespace LANROTIX.Contents.WorkFinish
                         uui.deEndTime.Text = Convert.ToDateTime(s.UOP_EndDt).ToString("yyyy-MM-dd HH:mm");
                         // Insert(0) puts each later row on top, so the first row returned,
                         // numbered 1, ends up at the bottom.
-                        this._spUnoper.Children.Insert(0, (UIElement)uui);
+                        this._spUnoper.Children.Insert(0, uui);
 
                         unoperList.Add(uui);
                     }
@@ -159,7 +159,7 @@ namespace LANROTIX.Contents.WorkFinish
                     bad.lbNo.Content = (badList.Count + 1).ToString();
                     bad.cbBadItems.Text = s.XBD_Name;
                     bad.lbBadCount.Content = s.XBD_Qty.ToString();
-                    _spBad.Children.Insert(0, (UIElement)bad);
+                    _spBad.Children.Insert(0, bad);
                     badList.Add(bad);
                 }
             }
@@ -180,10 +180,10 @@ namespace LANROTIX.Contents.WorkFinish
                 {
                     foreach (XPCEMPLOYEE s in uc)
                     {
-                        this.cbProdPerson.Items.Add((object)new ComboBoxEditItem()
+                        this.cbProdPerson.Items.Add(new ComboBoxEditItem()
                         {
-                            Content = (object)s.XEP_Name,
-                            Tag = (object)s.XEP_Cd
+                            Content = s.XEP_Name,
+                            Tag = s.XEP_Cd
                         });
                     }
                     this.GetBadInfo();
@@ -204,12 +204,9 @@ namespace LANROTIX.Contents.WorkFinish
             {
                 if (DXMessageBox.Show("저장하시겠습니까?", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    string pw_no = string.Empty;
-                    pw_no = this._resOrder.sPwNo;
-
                     XMESPRODUCTRESULT pr = new XMESPRODUCTRESULT()
                     {
-                        p_pw_no = pw_no,
+                        p_pw_no = this._resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString("yyyy-MM-dd"),
                         p_wo_no = lbOrderNum.Content.ToString(),
@@ -247,14 +244,14 @@ namespace LANROTIX.Contents.WorkFinish
                         this._fmt.SetEndWork(pr.p_pw_no); //6. 작업순번 종료
                         // Only the two save paths set Tag to "Saved" before closing; the X button
                         // closes with Tag unchanged.
-                        this.Tag = (object)"Saved";
-                        Window.GetWindow((DependencyObject)this).Close();
+                        this.Tag = "Saved";
+                        Window.GetWindow(this).Close();
                     }
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show("[수불에러1] " + ex.Message.ToString());
+                MessageBox.Show("[수불에러1] " + ex.Message);
             }
         }
         /// <summary>
@@ -266,14 +263,11 @@ namespace LANROTIX.Contents.WorkFinish
             {
                 if (DXMessageBox.Show("강제완료 처리 하시겠습니까?\n완료 후에는 재작업 할 수 없습니다.", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    string pw_no = string.Empty;
-                    pw_no = this._resOrder.sPwNo;
-
                     // Same record as in SubulSave, except that p_reg_id comes from lbRegId, the
                     // logged-in user, rather than from lbRegWorkId.
                     XMESPRODUCTRESULT pr = new XMESPRODUCTRESULT()
                     {
-                        p_pw_no = pw_no,
+                        p_pw_no = this._resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString("yyyy-MM-dd"),
                         p_wo_no = lbOrderNum.Content.ToString(),
@@ -295,14 +289,14 @@ namespace LANROTIX.Contents.WorkFinish
                         this._fmt.SetWorkRemQty(pr); //지시잔량 업데이트
                         this._fmt.SetWorkCompleteAll(pr.p_wo_no); //지시상태 강제 업데이트  300 완료
                         this._fmt.SetEndWork(pr.p_pw_no); //작업순번 종료
-                        this.Tag = (object)"Saved";
-                        Window.GetWindow((DependencyObject)this).Close();
+                        this.Tag = "Saved";
+                        Window.GetWindow(this).Close();
                     }
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show("[수불에러2] " + ex.Message.ToString());
+                MessageBox.Show("[수불에러2] " + ex.Message);
             }
         }
 
@@ -405,31 +399,31 @@ namespace LANROTIX.Contents.WorkFinish
 
         private void btnAddBadItems_Click(object s, MouseButtonEventArgs e)
         {
-            ucBadItem uui = new ucBadItem()
+            ucBadItem bad = new ucBadItem()
             {
                 Margin = new Thickness(0, 0, 0, 0),
                 Height = 60
             };
-            uui.btnClear.MouseLeftButtonUp += (MouseButtonEventHandler)((ss, ee) =>
+            bad.btnClear.MouseLeftButtonUp += (ss, ee) =>
             {
                 if (DXMessageBox.Show("선택한 항목을 삭제하시겠습니까? 삭제 후에는 복구할 수 없습니다.", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // The row is hidden, not removed from the panel; dropping it from badList is
                     // what excludes it from saving and from CalcCount. The remaining rows renumber
                     // by list position.
-                    uui.Visibility = Visibility.Hidden;
-                    this.badList.Remove(uui);
+                    bad.Visibility = Visibility.Hidden;
+                    this.badList.Remove(bad);
 
                     for (int index = 0; index < this.badList.Count; ++index)
                     {
                         this.badList[index].lbNo.Content = (index + 1).ToString();
                     }
                 }
-            });
+            };
 
-            uui.lbNo.Content = (this.badList.Count + 1).ToString();
-            this._spBad.Children.Insert(0, (UIElement)uui);
-            this.badList.Add(uui);
+            bad.lbNo.Content = (this.badList.Count + 1).ToString();
+            this._spBad.Children.Insert(0, bad);
+            this.badList.Add(bad);
         }
 
         /// <summary>
@@ -441,9 +435,9 @@ namespace LANROTIX.Contents.WorkFinish
             g_OkCnt = Convert.ToInt32(lbUpdateCount.Content);
             g_BadCnt = 0;
 
-            foreach (ucBadItem uui in this.badList)
+            foreach (ucBadItem bad in this.badList)
             {
-                g_BadCnt += Convert.ToInt32(uui.lbBadCount.Content.ToString());
+                g_BadCnt += Convert.ToInt32(bad.lbBadCount.Content.ToString());
             }
 
             lbBadqty.Content = g_BadCnt.ToString();
@@ -491,7 +485,7 @@ namespace LANROTIX.Contents.WorkFinish
                             XPCUNOPER newData = new XPCUNOPER()
                             {
                                 UOP_StopCd = "",
-                                UOP_StopCdName = s.cbUnoperItems.Text.ToString(),
+                                UOP_StopCdName = s.cbUnoperItems.Text,
                                 UOP_StartDt = _util.tmdDateTime(s.deStartTime.DateTime),
                                 UOP_EndDt = _util.tmdDateTime(s.deEndTime.DateTime)
                             };
@@ -527,7 +521,7 @@ namespace LANROTIX.Contents.WorkFinish
             ucUnoperItem ucUnoper = new ucUnoperItem();
             ucUnoper.Margin = new Thickness(0,0,0,0);
             ucUnoper.Height = 50;
-            ucUnoper.btnClear.MouseLeftButtonUp += (MouseButtonEventHandler)((ss, ee) =>
+            ucUnoper.btnClear.MouseLeftButtonUp += (ss, ee) =>
             {
                 if (DXMessageBox.Show("선택한 항목을 삭제하시겠습니까? 삭제 후에는 복구할 수 없습니다.", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -539,16 +533,16 @@ namespace LANROTIX.Contents.WorkFinish
                         this.unoperList[index].lbNo.Content = (index + 1).ToString();
                     }
                 }
-            });
+            };
             ucUnoper.lbNo.Content = (this.unoperList.Count + 1).ToString();
             // Unlike defect rows, new downtime rows are appended at the bottom.
-            this._spUnoper.Children.Add((UIElement)ucUnoper);
+            this._spUnoper.Children.Add(ucUnoper);
             this.unoperList.Add(ucUnoper);
         }
 
         private void btnWorkFinishClose_Click(object sender, MouseButtonEventArgs e)
         {
-            Window.GetWindow((DependencyObject)this).Close();
+            Window.GetWindow(this).Close();
         }
 
         private void btnBadSave_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
