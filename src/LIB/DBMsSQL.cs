@@ -71,8 +71,7 @@ namespace LANROTIX.LIB
 
                 strError = ada.SelectCommand.Parameters["@sVal"].Value.ToString();
 
-                var outCnt = ada.SelectCommand.Parameters["@TotalQuery"].Value;
-                TotalQuery = Convert.ToInt32(outCnt);
+                TotalQuery = Convert.ToInt32(ada.SelectCommand.Parameters["@TotalQuery"].Value);
 
                 return ds;
             }

@@ -285,8 +285,8 @@ namespace LANROTIX.LIB
 
                 // Fill opens no new connection here because it is already open; every result set
                 // of a multi-statement query becomes its own table.
-                dynamic pAdapter = new MySqlDataAdapter(qry, pConn);
-                AddArgs((MySqlCommand)pAdapter.SelectCommand, args);
+                MySqlDataAdapter pAdapter = new MySqlDataAdapter(qry, pConn);
+                AddArgs(pAdapter.SelectCommand, args);
                 DataSet pDS = new DataSet();
                 pAdapter.Fill(pDS);
 
@@ -304,7 +304,7 @@ namespace LANROTIX.LIB
         #region mGetDT(string qry) return DataTable
         public static DataTable mGetDT(string qry, object args = null)
         {
-            dynamic ds = mGetDS(qry, args);
+            DataSet ds = mGetDS(qry, args);
             if (ds == null)
             {
                 return null;
@@ -343,11 +343,9 @@ namespace LANROTIX.LIB
                 // name, so property names must match the procedure's parameter names.
                 List<MySqlParameter> paramObj = setProcParam(ModelField);
 
-                string sParamName = string.Empty;
                 foreach (MySqlParameter p in paramObj)
                 {
-                    sParamName = p.ParameterName;
-                    switch (sParamName)
+                    switch (p.ParameterName)
                     {
                         #region 날짜
                         // Sends the work date as a date only, so any time part of the value is not
@@ -367,8 +365,6 @@ namespace LANROTIX.LIB
                     }
 
                     pCmd.Parameters.Add(p);
-
-                    sParamName = string.Empty;
                 }
 
                 pCmd.ExecuteNonQuery();
@@ -392,7 +388,6 @@ namespace LANROTIX.LIB
             MySqlConnection pConn = null;
             try
             {
-                MySqlCommand pCmd = new MySqlCommand();
                 pConn = new MySqlConnection() { ConnectionString = _mConString };
                 pConn.Open();
 
