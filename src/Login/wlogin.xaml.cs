@@ -200,7 +200,7 @@ namespace LANROTIX.Login
                 else if (txtID.Text != "") // Administrator 제외
                 {
                     var fmt = new FromMs();
-                    var userPwd = fmt.GetSysUserInfo(txtID.Text.ToString());
+                    var userPwd = fmt.GetSysUserInfo(txtID.Text);
 
                     if (userPwd != null && userPwd.Count > 0)
                     {

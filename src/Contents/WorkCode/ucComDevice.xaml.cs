@@ -69,7 +69,7 @@ namespace LANROTIX.Contents.WorkCode
 
         private void txtSearch_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            _tv.SearchString = txtSearch.Text.ToString();
+            _tv.SearchString = txtSearch.Text;
         }
         private void btnSearch_Click(object sender, EventArgs e)
         {
@@ -103,7 +103,6 @@ namespace LANROTIX.Contents.WorkCode
                     if (result == 0)
                     {
                         DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-                        continue;
                     }
                 }
             }
@@ -121,7 +120,6 @@ namespace LANROTIX.Contents.WorkCode
         private void btnAdd_Click(object sender, EventArgs e)
         {
             _tv.Nodes.Add(new TreeListNode(new XPCIOT()));
-            return;
         }
         private void btnDelete_Click(object sender, EventArgs e)
         {
@@ -139,7 +137,6 @@ namespace LANROTIX.Contents.WorkCode
                     return;
                 }
                 DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                return;
             }
             catch (Exception ex)
             {

@@ -83,7 +83,7 @@ namespace LANROTIX.Contents.WorkCode
 
         private void txtSearch_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            _tv.SearchString = txtSearch.Text.ToString();
+            _tv.SearchString = txtSearch.Text;
         }
 
     }

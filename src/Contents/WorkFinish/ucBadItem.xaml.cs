@@ -70,8 +70,7 @@ namespace LANROTIX.Contents.WorkFinish
         {
             // The chosen count is shown as text, so code that reads it has to parse the label
             // content.
-            var val = TouchPadControl.GetValue();
-            this.lbBadCount.Content = val.ToString();
+            this.lbBadCount.Content = TouchPadControl.GetValue().ToString();
         }
     }
 }

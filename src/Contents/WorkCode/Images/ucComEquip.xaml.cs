@@ -71,7 +71,7 @@ namespace LANROTIX.Contents.WorkCode.Images
 
         private void txtSearch_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            _tvLine.SearchString = txtSearch.Text.ToString();
+            _tvLine.SearchString = txtSearch.Text;
         }
 
         /// <summary>
@@ -80,13 +80,13 @@ namespace LANROTIX.Contents.WorkCode.Images
         /// </summary>
         private void SearchFacility()
         {
-            var Select = _grid.SelectedItem as XPCLINE;
-            if (Select == null)
+            var line = _grid.SelectedItem as XPCLINE;
+            if (line == null)
             {
                 _gridEquip.ItemsSource = null;
                 return;
             }
-            List<XPCEQUIP> result = _fms.GetEquipInfo(Select.LIN_Cd);
+            List<XPCEQUIP> result = _fms.GetEquipInfo(line.LIN_Cd);
             if (result != null)
             {
                 _gridEquip.ItemsSource = result;
