@@ -199,8 +199,8 @@ namespace LANROTIX.Login
 
                 else if (txtID.Text != "") // Administrator 제외
                 {
-                    var fmt = new FromMs();
-                    var userPwd = fmt.GetSysUserInfo(txtID.Text);
+                    var fms = new FromMs();
+                    var userPwd = fms.GetSysUserInfo(txtID.Text);
 
                     if (userPwd != null && userPwd.Count > 0)
                     {

@@ -191,8 +191,8 @@ namespace LANROTIX.Contents.WorkOrder
         {
             try
             {
-                var ms = new Entities.FMyTMs();
-                var list = ms.GetWorkOrder(EnvCode.fac_cd, strLine, strJuya, strStartDate, strEndDate);
+                var fmt = new Entities.FMyTMs();
+                var list = fmt.GetWorkOrder(EnvCode.fac_cd, strLine, strJuya, strStartDate, strEndDate);
                 // A null or empty result clears the grid and shows a notice. A failed query also
                 // clears the grid rather than leaving stale rows.
                 if (list != null && list.Count > 0)
@@ -225,8 +225,8 @@ namespace LANROTIX.Contents.WorkOrder
                 {
                     if (item.stat_bc == "100")
                     {
-                        var ms = new Entities.FMyTMs();
-                        ms.SetWorkStart(item.wo_no);
+                        var fmt = new Entities.FMyTMs();
+                        fmt.SetWorkStart(item.wo_no);
                     }
                     else
                     {
@@ -261,8 +261,8 @@ namespace LANROTIX.Contents.WorkOrder
                 {
                     if(item.stat_bc == "200")
                     {
-                        var ms = new Entities.FMyTMs();
-                        string strStat = ms.GetAlreadyWork(item.wo_no);
+                        var fmt = new Entities.FMyTMs();
+                        string strStat = fmt.GetAlreadyWork(item.wo_no);
                         // Any status other than "200" or "300" does nothing here, and no message
                         // is shown.
                         if(strStat == "200")
@@ -314,8 +314,8 @@ namespace LANROTIX.Contents.WorkOrder
                 {
                     if(item.stat_bc == "200")
                     {
-                        var ms = new Entities.FMyTMs();
-                        ms.SetWorkCancel(item.wo_no, item.sPwNo);
+                        var fmt = new Entities.FMyTMs();
+                        fmt.SetWorkCancel(item.wo_no, item.sPwNo);
                     }
                     else
                     {
